@@ -37,7 +37,14 @@ namespace ClassLibrary1
             // uninstall.
             try
             {
-                CloseSyrodorExe();
+                // A program that can't be closed still leaves the question to the user.
+                try
+                {
+                    CloseSyrodorExe();
+                }
+                catch (Exception)
+                {
+                }
                 DialogResult result = MessageBox.Show("是否保留个人信息？", "提示", MessageBoxButtons.YesNo);
                 // Only Yes keeps the personal data; No deletes it.
                 if (result != DialogResult.Yes) { 
@@ -66,11 +73,15 @@ namespace ClassLibrary1
         private void CloseSyrodorExe() {
             DalriTro.ProcessUtil.KillProcess("syrodor");
             DalriTro.ProcessUtil.KillProcess("SyrodorWatcher");
-            // The watcher may still be listed after its first close request, so it gets one more
-            // pass.
+            // The watcher may still be listed after its first close request, so the second pass
+            // forces it to end.
             if (DalriTro.ProcessUtil.IsProcessExsists("SyrodorWatcher"))
             {
-                DalriTro.ProcessUtil.KillProcess("SyrodorWatcher");
+                foreach (System.Diagnostics.Process process in System.Diagnostics.Process.GetProcessesByName("SyrodorWatcher"))
+                {
+                    process.Kill();
+                    process.Dispose();
+                }
             }
 
         }

@@ -24,6 +24,7 @@ namespace DalriTro
                         process.Kill();
                     }
                 }
+                process.Dispose();
             }
         }
         /// <summary>
@@ -47,6 +48,7 @@ namespace DalriTro
                     isDigStart = true;
                  
                 }
+                processes[i].Dispose();
             }
             return isDigStart;
         }
