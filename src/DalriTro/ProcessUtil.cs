@@ -39,18 +39,18 @@ namespace DalriTro
 
         public static bool IsProcessExsists(string processName){
             Process[] processes = Process.GetProcesses();
-            bool isDigStart = false;
+            bool exists = false;
             for (int i = 0; i < processes.Length; i++)
             {
                 // Exact, case-sensitive match; every process is checked.
                 if (processes[i].ProcessName == processName)
                 {
-                    isDigStart = true;
+                    exists = true;
                  
                 }
                 processes[i].Dispose();
             }
-            return isDigStart;
+            return exists;
         }
     }
 }
