@@ -86,9 +86,4 @@ namespace ClassLibrary1
 
         }
     }
-
-    public class EmptyPlaceholder
-    {
-     
-    }
 }
